@@ -2,12 +2,6 @@ using System;
 
 namespace Admiral_Overalls
 {
-    enum BoxState
-    {
-        Hiding,
-        Walking
-    }
-
     class Enemy_BoxMan : Enemy
     {
         BoxState State;

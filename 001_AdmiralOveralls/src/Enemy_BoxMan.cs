@@ -3,6 +3,11 @@ using SdlDotNet;
 
 namespace Admiral_Overalls
 {
+	enum BoxState
+	{
+		Hiding,
+		Walking
+	}
 	class Enemy_BoxMan : Enemy
 	{
 		private Facing Dir;

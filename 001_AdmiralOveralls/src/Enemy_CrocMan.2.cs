@@ -2,13 +2,6 @@ using System;
 
 namespace Admiral_Overalls
 {
-    enum CrocAction
-    {
-        Jump,
-        Walk,
-        Wait
-    }
-
     class Enemy_CrocMan : Enemy
     {
         Facing Dir;

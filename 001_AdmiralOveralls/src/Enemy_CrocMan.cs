@@ -3,6 +3,13 @@ using System.Linq;
 
 namespace Admiral_Overalls
 {
+    enum CrocAction
+    {
+        Jump,
+        Walk,
+        Wait
+    }
+
     class Enemy_CrocMan : Enemy
     {
         CrocAction Action;

@@ -18,7 +18,7 @@ namespace Admiral_Overalls
         int AnimationRate;
         Random Rng;
 
-        public Enemy_Ghost() : base((byte)Sprites.Ghost, true)
+        public Enemy_Ghost() : base(Sprite.ENEMY_GHOST, true)
         {
             Health = 2;
             Rng = new Random();

@@ -6,15 +6,6 @@ using System.Collections.Generic;
 
 namespace Admiral_Overalls
 {
-	public enum GameState
-	{
-		Intro,
-		WonGame,
-		InGame,
-		Overworld,
-		MenuScreen
-	}
-	
 	class Game
 	{
 		public static bool[] Keys = new bool[256];

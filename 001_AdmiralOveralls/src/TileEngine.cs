@@ -150,7 +150,7 @@ namespace Admiral_Overalls
                     Sprite spr = new Sprite(ID, false);
                     spr.X = x * 16;
                     spr.Y = y * 16;
-                    if (spr.ID == (byte)Sprites.MainChar)
+                    if (spr.ID == Sprite.SPRITE_PLAYER)
                     {
                         if (Game.MainChar == null || Game.MainChar.Dead)
                             Game.MainChar = new Player();
@@ -158,7 +158,7 @@ namespace Admiral_Overalls
                         Game.MainChar.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.Bounder)
+                    else if (spr.ID == Sprite.ENEMY_BOUNDER)
                     {
                         BounderType type;
                         if (spr.Name == "Green Bounder")
@@ -172,7 +172,7 @@ namespace Admiral_Overalls
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.Roller)
+                    else if (spr.ID == Sprite.ENEMY_ROLLER)
                     {
                         RollerType type;
                         if (spr.Name == "Yellow Roller")
@@ -184,14 +184,14 @@ namespace Admiral_Overalls
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.Ghost)
+                    else if (spr.ID == Sprite.ENEMY_GHOST)
                     {
                         Enemy_Ghost enemy = new Enemy_Ghost();
                         enemy.X = spr.X;
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.Bat)
+                    else if (spr.ID == Sprite.ENEMY_BAT)
                     {
                         BatType type;
                         if (spr.Name == "Bat")
@@ -203,28 +203,28 @@ namespace Admiral_Overalls
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.CrocMen)
+                    else if (spr.ID == Sprite.ENEMY_CROCMAN)
                     {
                         Enemy_CrocMan enemy = new Enemy_CrocMan();
                         enemy.X = spr.X;
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.BoxMan)
+                    else if (spr.ID == Sprite.ENEMY_BOXMAN)
                     {
                         Enemy_BoxMan enemy = new Enemy_BoxMan();
                         enemy.X = spr.X;
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.Piniana)
+                    else if (spr.ID == Sprite.ENEMY_PINATA)
                     {
                         Enemy_Pinata enemy = new Enemy_Pinata();
                         enemy.X = spr.X;
                         enemy.Y = spr.Y;
                         spr.Kill();
                     }
-                    else if (spr.ID == (byte)Sprites.Alien)
+                    else if (spr.ID == Sprite.ENEMY_ALIEN)
                     {
                         Enemy_Alien enemy = new Enemy_Alien();
                         enemy.X = spr.X;
