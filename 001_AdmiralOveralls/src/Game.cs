@@ -405,16 +405,17 @@ namespace Admiral_Overalls
 		
 		public static void SaveGame (int slot) {
 			//Create directory if not existent
-			if (!Directory.Exists ("Data\\Saves")) {
-				Directory.CreateDirectory ("Data\\Saves");
+			string dir = Path.Combine ("Data", "Saves");
+			if (!Directory.Exists (dir)) {
+				Directory.CreateDirectory (dir);
 			}
 			
-			string path = "Data\\Saves\\" + slot + ".sav";
+			string path = Path.Combine (dir, slot + ".sav");
 			if (File.Exists (path)) {
 				File.Delete (path);
 			}
 			
-			BinaryWriter sw = new BinaryWriter (new FileStream ("Data\\Saves\\" + slot + ".sav", FileMode.CreateNew));
+			BinaryWriter sw = new BinaryWriter (new FileStream (path, FileMode.CreateNew));
 			sw.Write (Lives);
 			sw.Write (TotalPoints);
 			sw.Write (Tomatos);

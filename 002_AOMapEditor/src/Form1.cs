@@ -31,7 +31,6 @@ namespace AO_Map_Editor
         private void Form1_Load(object s, EventArgs e)
         {
             MyDir = Environment.CurrentDirectory;
-            MyDir = @"C:\Documents And Settings\Sample User\Desktop\Admiral Overalls\";
             this.Left = 800;
             this.Top = 200;
 
@@ -51,7 +50,7 @@ namespace AO_Map_Editor
             try
             {
                 Environment.CurrentDirectory = MyDir;
-                Bitmap b = (Bitmap)Image.FromFile(@"Data\Graphics\" + fn + ".bmp");
+                Bitmap b = (Bitmap)Image.FromFile(Path.Combine("Data", "Graphics", fn + ".bmp"));
 
                 // The thumbnail is the top-left 16x16 pixels of the bitmap, and each item uses the
                 // image just added, so item and image positions stay equal.
@@ -60,8 +59,8 @@ namespace AO_Map_Editor
                 img.DrawImageUnscaledAndClipped(b, new Rectangle(0,0,16,16));
                 Images.Images.Add(tmp);
                 LV.Items.Add(fn, Images.Images.Count - 1);
+                // Mono's ImageList keeps the bitmap itself, so only the source is disposed.
                 b.Dispose();
-                tmp.Dispose();
 
             }
             catch (FileNotFoundException)
