@@ -359,6 +359,8 @@ namespace Admiral_Overalls
 			Health = 3;
 			Lives = 4;
 			Tomatos = 10;
+			PlayerDead = false;
+			Items.Clear ();
 		}
 		//Sets all keys to false
 		public static void FlushKeyboard ()

@@ -188,6 +188,7 @@ namespace GameTests
                 Assert.True(e.X != 600 || e.Y != (e.FrameHeight == 32 ? 176 : 192), e.Name);
 
             Game.Health = 3;
+            ao.DamageCount = 0;
             Enemy_Bounder bounder = new Enemy_Bounder(BounderType.Green);
             bounder.X = ao.X;
             bounder.Y = ao.Y + 16;
@@ -240,6 +241,11 @@ namespace GameTests
             Assert.Contains("Game Over", Play.Labels(Game.CurWindow));
             Play.Ticks(360);
             Assert.Equal(GameState.Intro, Game.State);
+
+            // A new game after that starts alive.
+            Play.EnterLevel(0);
+            Play.Ticks(200);
+            Assert.Equal(4, Game.Lives);
         }
 
         [Fact]
