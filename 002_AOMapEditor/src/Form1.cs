@@ -272,6 +272,12 @@ namespace AO_Map_Editor
                     TileEngine.Map[x, y] = m[x, y];
                     Game.SpriteMap[x, y] = s[x, y];
                 }
+
+            // Entities cut off leave the sprite list too, so a save counts only those it writes.
+            for (int x = 0; x < oldW; x++)
+                for (int y = 0; y < oldH; y++)
+                    if (s[x, y] != null && (x >= TileEngine.Width || y >= TileEngine.Height))
+                        SpriteManager.RemoveSprite(s[x, y]);
         }
 
         private void button7_Click(object sender, EventArgs e)

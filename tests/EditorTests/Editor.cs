@@ -98,6 +98,15 @@ namespace EditorTests
             Thread.Sleep(800);
         }
 
+        // Types the width and height and applies them.
+        public void Dimensions(int width, int height)
+        {
+            Xdotool("mousemove 1060 672 click 1 key End BackSpace BackSpace BackSpace type " + width);
+            Xdotool("key Tab mousemove 1060 700 click 1 key End BackSpace BackSpace BackSpace type " + height);
+            Xdotool("key Tab");
+            Button("Dimensions");
+        }
+
         // Picks a tile; the list shows five to a row.
         public void PickTile(int tile)
         {

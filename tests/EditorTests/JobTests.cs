@@ -120,9 +120,7 @@ namespace EditorTests
             {
                 editor.PickTile(Dirt);
                 editor.Drag(1, 8, 0, 11, 0);
-                Editor.Xdotool("mousemove 1060 672 click --repeat 3 1 type 10");
-                Editor.Xdotool("mousemove 1060 700 click --repeat 3 1 type 60");
-                editor.Button("Dimensions");
+                editor.Dimensions(10, 60);
                 Map map = editor.Save();
                 Assert.Equal(10, map.Width);
                 Assert.Equal(60, map.Height);
