@@ -31,8 +31,7 @@ namespace GameTests
         [Fact]
         public void G2_MenuOpensFromTheTitleAndInPlay()
         {
-            Play.ToTitle();
-            Play.Press(Key.Space);
+            Play.Menu();
             Assert.Equal(Window.WindowType.MainMenu, Game.CurWindow.Type);
             Assert.DoesNotContain("(S) Save Game", Play.Labels(Game.CurWindow));
             Play.Press(Key.N);
@@ -57,8 +56,7 @@ namespace GameTests
         [Fact]
         public void G3_StoryTurnsItsFivePages()
         {
-            Play.ToTitle();
-            Play.Press(Key.Space);
+            Play.Menu();
             Play.Press(Key.T);
             Assert.Equal(Window.WindowType.StoryWindow, Game.CurWindow.Type);
             Play.Press(Key.LeftArrow);
@@ -75,8 +73,7 @@ namespace GameTests
         [Fact]
         public void G4_CreditsGoBackToTheMenuOnAKey()
         {
-            Play.ToTitle();
-            Play.Press(Key.Space);
+            Play.Menu();
             Play.Press(Key.C);
             Assert.Equal(Window.WindowType.CreditsWindow, Game.CurWindow.Type);
             Play.Press(Key.Space);
@@ -86,9 +83,7 @@ namespace GameTests
         [Fact]
         public void G5_OverworldWalksStopsAtBlackAndEntersALevel()
         {
-            Play.ToTitle();
-            Play.Press(Key.Space);
-            Play.Press(Key.N);
+            Play.NewGame();
             Play.Hold(Key.RightArrow, 30);
             Assert.Equal(new Point(50, 20), Overworld.overworldLoc);
 
@@ -200,12 +195,9 @@ namespace GameTests
         public void G10_TheExitWinsTheLevelOnceEveryGemIsTaken()
         {
             Play.EnterLevel(0);
-            Player ao = Game.MainChar;
-            Sprite exit = Play.Named("Exit");
             Game.Points = 1234;
             int total = Game.TotalPoints;
-            ao.X = exit.X + 6;
-            ao.Y = exit.Y;
+            Play.AtExit(6);
             Play.Ticks(2);
             Assert.Equal(0, Game.WinCount);
 
@@ -263,9 +255,7 @@ namespace GameTests
         [Fact]
         public void G13_SavedGamesLoadBackAndEmptySlotsSaySo()
         {
-            Play.ToTitle();
-            Play.Press(Key.Space);
-            Play.Press(Key.N);
+            Play.NewGame();
             Game.Lives = 7;
             Game.TotalPoints = 4321;
             Overworld.Levels[1].Complete();
@@ -275,9 +265,7 @@ namespace GameTests
             Assert.Contains("Saved!", Play.Labels(Game.CurWindow));
             Play.Press(Key.Space);
 
-            Play.ToTitle();
-            Play.Press(Key.Space);
-            Play.Press(Key.N);
+            Play.NewGame();
             Play.Press(Key.Escape);
             Play.Press(Key.L);
             Play.Press(Key.Nine);
@@ -299,9 +287,7 @@ namespace GameTests
         {
             Play.EnterLevel(1);
             Game.GemsLeft = 0;
-            Sprite exit = Play.Named("Exit");
-            Game.MainChar.X = exit.X + 6;
-            Game.MainChar.Y = exit.Y;
+            Play.AtExit(6);
             Play.Ticks(370);
             Assert.Equal(GameState.WonGame, Game.State);
             Assert.Contains("Farewell Admiral Overalls, and good luck!", Play.Labels(Game.CurWindow));

@@ -88,12 +88,23 @@ namespace GameTests
             Game.State = GameState.MenuScreen;
         }
 
-        // A new game from the menu, then the level entered from its icon on the overworld.
-        public static void EnterLevel(int level)
+        // Any key on the title opens the menu.
+        public static void Menu()
         {
             ToTitle();
             Press(Key.Space);
+        }
+
+        public static void NewGame()
+        {
+            Menu();
             Press(Key.N);
+        }
+
+        // A new game from the menu, then the level entered from its icon on the overworld.
+        public static void EnterLevel(int level)
+        {
+            NewGame();
             Overworld.overworldLoc = Overworld.Levels[level].Location;
             Overworld.overworldLoc.Offset(-6, -6);
             Hold(Key.Space, 2);
@@ -110,6 +121,15 @@ namespace GameTests
                     if (s is T && !s.Dead)
                         found.Add((T)s);
             return found;
+        }
+
+        // Stands the player on the level's exit, this far from its left edge.
+        public static Sprite AtExit(int offset)
+        {
+            Sprite exit = Named("Exit");
+            Game.MainChar.X = exit.X + offset;
+            Game.MainChar.Y = exit.Y;
+            return exit;
         }
 
         public static Sprite Named(string name)

@@ -88,12 +88,9 @@ namespace GameTests
         {
             Play.EnterLevel(0);
             Game.GemsLeft = 0;
-            Sprite exit = Play.Named("Exit");
-            Game.MainChar.X = exit.X + 2;
-            Game.MainChar.OnCollision(exit);
+            Game.MainChar.OnCollision(Play.AtExit(2));
             Assert.Equal(0, Game.WinCount);
-            Game.MainChar.X = exit.X + 7;
-            Game.MainChar.OnCollision(exit);
+            Game.MainChar.OnCollision(Play.AtExit(7));
             Assert.Equal(360, Game.WinCount);
             Game.ClearLevel(false);
         }
