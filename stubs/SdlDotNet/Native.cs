@@ -46,7 +46,6 @@ namespace SdlDotNet
         [DllImport(Sdl)] public static extern IntPtr SDL_GetError();
         [DllImport(Sdl)] public static extern IntPtr SDL_SetVideoMode(int w, int h, int bpp, uint flags);
         [DllImport(Sdl)] public static extern int SDL_VideoModeOK(int w, int h, int bpp, uint flags);
-        [DllImport(Sdl)] public static extern IntPtr SDL_GetVideoSurface();
         [DllImport(Sdl)] public static extern void SDL_WM_SetCaption(string title, string icon);
         [DllImport(Sdl)] public static extern int SDL_ShowCursor(int toggle);
         [DllImport(Sdl)] public static extern IntPtr SDL_CreateRGBSurface(uint flags, int w, int h, int bpp, uint r, uint g, uint b, uint a);
@@ -66,6 +65,7 @@ namespace SdlDotNet
         [DllImport(Sdl)] public static extern uint SDL_GetTicks();
         [DllImport(Sdl)] public static extern void SDL_Delay(uint ms);
         [DllImport(Sdl)] public static extern byte SDL_GetMouseState(out int x, out int y);
+        [DllImport(Sdl)] public static extern IntPtr SDL_RWFromFile(string file, string mode);
 
         [DllImport(Image)] public static extern IntPtr IMG_Load(string file);
 
@@ -84,7 +84,6 @@ namespace SdlDotNet
         [DllImport(Mixer)] public static extern int Mix_HaltMusic();
         [DllImport(Mixer)] public static extern int Mix_FadeOutMusic(int ms);
         [DllImport(Mixer)] public static extern int Mix_VolumeMusic(int volume);
-        [DllImport(Sdl)] public static extern IntPtr SDL_RWFromFile(string file, string mode);
 
         [DllImport(Gfx)] public static extern IntPtr zoomSurface(IntPtr src, double zoomX, double zoomY, int smooth);
         [DllImport(Gfx)] public static extern int rectangleRGBA(IntPtr dst, short x1, short y1, short x2, short y2, byte r, byte g, byte b, byte a);

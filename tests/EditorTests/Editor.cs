@@ -77,11 +77,6 @@ namespace EditorTests
             Xdotool(string.Format("mousemove {0} {1} click 1", x, y));
         }
 
-        public void Key(string keys)
-        {
-            Xdotool("mousemove 100 100 key --delay 100 " + keys);
-        }
-
         // A button of the palette window, which opens at (800, 200).
         public void Button(string name)
         {
