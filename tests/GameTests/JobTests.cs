@@ -274,6 +274,7 @@ namespace GameTests
             Assert.Equal(4321, Game.TotalPoints);
             Assert.True(Overworld.Levels[1].Completed);
 
+            File.Delete("Data/Saves/9.sav");
             File.Delete("Data/Saves/8.sav");
             Play.Press(Key.Space);
             Play.Press(Key.Escape);

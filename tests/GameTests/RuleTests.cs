@@ -107,6 +107,7 @@ namespace GameTests
             Overworld.Levels[0].Complete();
             Game.SaveGame(7);
             BinaryReader r = new BinaryReader(new MemoryStream(File.ReadAllBytes("Data/Saves/7.sav")));
+            File.Delete("Data/Saves/7.sav");
             Assert.Equal(new[] { 2, 500, 6, 33, 44, 2 }, new[] { r.ReadInt32(), r.ReadInt32(), r.ReadInt32(), r.ReadInt32(), r.ReadInt32(), r.ReadInt32() });
             Assert.Equal(new[] { true, false }, new[] { r.ReadBoolean(), r.ReadBoolean() });
             Assert.Equal(r.BaseStream.Length, r.BaseStream.Position);
