@@ -57,6 +57,7 @@ namespace AO_Map_Editor
                 Bitmap tmp = new Bitmap(16, 16);
                 Graphics img = Graphics.FromImage(tmp);
                 img.DrawImageUnscaledAndClipped(b, new Rectangle(0,0,16,16));
+                img.Dispose();
                 Images.Images.Add(tmp);
                 LV.Items.Add(fn, Images.Images.Count - 1);
                 // Mono's ImageList keeps the bitmap itself, so only the source is disposed.
@@ -85,16 +86,17 @@ namespace AO_Map_Editor
             Images.Images.Clear();
             LV.Items.Clear();
             Environment.CurrentDirectory = MyDir;
-            StreamReader sr = new StreamReader(@"Data\Graphics\Tiles.txt");
-            string data;
-            while ((data = sr.ReadLine()) != null)
+            using (StreamReader sr = new StreamReader(@"Data\Graphics\Tiles.txt"))
             {
-                // Same line format and order as TileEngine.LoadTiles, so list index i matches
-                // TileEngine.Tiles[i].
-                data = data.Substring(4); //  basics: bmp = @"0003x1.bmp"
-                AddImage(data);
+                string data;
+                while ((data = sr.ReadLine()) != null)
+                {
+                    // Same line format and order as TileEngine.LoadTiles, so list index i matches
+                    // TileEngine.Tiles[i].
+                    data = data.Substring(4); //  basics: bmp = @"0003x1.bmp"
+                    AddImage(data);
+                }
             }
-            sr.Close();
             LV.Refresh();
         }
 
@@ -108,16 +110,17 @@ namespace AO_Map_Editor
             Images.Images.Clear();
             LV.Items.Clear();
             Environment.CurrentDirectory = MyDir;
-            StreamReader sr = new StreamReader(@"Data\Graphics\Sprites.txt");
-            string data;
-            while ((data = sr.ReadLine()) != null)
+            using (StreamReader sr = new StreamReader(@"Data\Graphics\Sprites.txt"))
             {
-                // Entity names start at the ninth character; Game reads the two-digit sizes in
-                // front of them from the same lines.
-                data = data.Substring(9); // "00 00 0000x0
-                AddImage(data);
+                string data;
+                while ((data = sr.ReadLine()) != null)
+                {
+                    // Entity names start at the ninth character; Game reads the two-digit sizes in
+                    // front of them from the same lines.
+                    data = data.Substring(9); // "00 00 0000x0
+                    AddImage(data);
+                }
             }
-            sr.Close();
             LV.ArrangeIcons(ListViewAlignment.SnapToGrid);
             LV.AutoArrange = true;
             LV.Refresh();
@@ -140,29 +143,30 @@ namespace AO_Map_Editor
                 // per cell row by row with y outer, then the sprite count, one index-X-Y entry per
                 // occupied SpriteMap cell, and the music name. An empty cell writes IndexOf(null),
                 // which is -1, and a 50x50 map writes 2500 cell values.
-                BinaryWriter bw = new BinaryWriter(SFD.OpenFile());
-                bw.Write(TileEngine.BGName);
-                bw.Write(TileEngine.Width);
-                bw.Write(TileEngine.Height);
-                for (int y = 0; y < TileEngine.Height; y++)
-                    for (int x = 0; x < TileEngine.Width; x++)
-                        bw.Write(TileEngine.Tiles.IndexOf(TileEngine.Map[x, y]));
+                using (BinaryWriter bw = new BinaryWriter(SFD.OpenFile()))
+                {
+                    bw.Write(TileEngine.BGName);
+                    bw.Write(TileEngine.Width);
+                    bw.Write(TileEngine.Height);
+                    for (int y = 0; y < TileEngine.Height; y++)
+                        for (int x = 0; x < TileEngine.Width; x++)
+                            bw.Write(TileEngine.Tiles.IndexOf(TileEngine.Map[x, y]));
 
-                bw.Write(SpriteManager.Count);
-                for (int y = 0; y < TileEngine.Height; y++)
-                    for (int x = 0; x < TileEngine.Width; x++)
-                        if (Game.SpriteMap[x, y] != null)
-                        {
-                            bw.Write(Game.SpriteMap[x, y].Index);
-                            bw.Write(Game.SpriteMap[x, y].X);
-                            bw.Write(Game.SpriteMap[x, y].Y);
-                        }
+                    bw.Write(SpriteManager.Count);
+                    for (int y = 0; y < TileEngine.Height; y++)
+                        for (int x = 0; x < TileEngine.Width; x++)
+                            if (Game.SpriteMap[x, y] != null)
+                            {
+                                bw.Write(Game.SpriteMap[x, y].Index);
+                                bw.Write(Game.SpriteMap[x, y].X);
+                                bw.Write(Game.SpriteMap[x, y].Y);
+                            }
 
-                // A null music name is written as an empty string, which the loader treats as
-                // absent.
-                bw.Write(TileEngine.MusicFile ?? "");
+                    // A null music name is written as an empty string, which the loader treats as
+                    // absent.
+                    bw.Write(TileEngine.MusicFile ?? "");
                     
-                bw.Close();
+                }
             }
         }
 
@@ -171,59 +175,60 @@ namespace AO_Map_Editor
             if (OFD.ShowDialog() == DialogResult.OK)
             {
                 SpriteManager.Clear();
-                BinaryReader br = new BinaryReader(OFD.OpenFile());
-                // The background is looked up by name under Data\Graphics relative to MyDir, so it
-                // must be there.
-                Environment.CurrentDirectory = MyDir;
-                TileEngine.BGName = br.ReadString();
-
-                TileEngine.Background = new Surface(@"Data\Graphics\" + TileEngine.BGName);
-               
-                TileEngine.Width = br.ReadInt32();
-                TileEngine.Height = br.ReadInt32();
-                valW.Value = TileEngine.Width;
-                valH.Value = TileEngine.Height;
-
-                TileEngine.ClearAndCreate(TileEngine.Width, TileEngine.Height);
-                SpriteManager.Clear();
-
-                for (int y = 0; y < TileEngine.Height; y++)
-                    for (int x = 0; x < TileEngine.Width; x++)
-                    {
-                        int tile = br.ReadInt32();
-                        // Indices outside the palette, including -1 for empty cells, leave the
-                        // cell null.
-                        if (tile >= 0 && tile < TileEngine.Tiles.Count)
-                            TileEngine.Map[x, y] = TileEngine.Tiles[tile];
-                    }
-                int num = br.ReadInt32();
-                // Sprites are built from list item text, so the list must show entities before
-                // entries are read.
-                if (num > 0 && Game.Mode != 1)
-                    button2_Click(this, null);
-
-                for (int y = 0; y < num; y++)
+                using (BinaryReader br = new BinaryReader(OFD.OpenFile()))
                 {
-                    byte b = br.ReadByte();
-                    // Each entry is read as a byte index and two pixel floats, and dividing by 16
-                    // gives the cell; for example, 48.0 gives column 3.
-                    int x = (int)(br.ReadSingle() / 16);
-                    int yy = (int)(br.ReadSingle() / 16);
+                    // The background is looked up by name under Data\Graphics relative to MyDir, so it
+                    // must be there.
+                    Environment.CurrentDirectory = MyDir;
+                    TileEngine.BGName = br.ReadString();
 
-                    if (b < LV.Items.Count) // if i removes sprites from the list we can have problems
+                    TileEngine.Background = new Surface(@"Data\Graphics\" + TileEngine.BGName);
+               
+                    TileEngine.Width = br.ReadInt32();
+                    TileEngine.Height = br.ReadInt32();
+                    valW.Value = TileEngine.Width;
+                    valH.Value = TileEngine.Height;
+
+                    TileEngine.ClearAndCreate(TileEngine.Width, TileEngine.Height);
+                    SpriteManager.Clear();
+
+                    for (int y = 0; y < TileEngine.Height; y++)
+                        for (int x = 0; x < TileEngine.Width; x++)
+                        {
+                            int tile = br.ReadInt32();
+                            // Indices outside the palette, including -1 for empty cells, leave the
+                            // cell null.
+                            if (tile >= 0 && tile < TileEngine.Tiles.Count)
+                                TileEngine.Map[x, y] = TileEngine.Tiles[tile];
+                        }
+                    int num = br.ReadInt32();
+                    // Sprites are built from list item text, so the list must show entities before
+                    // entries are read.
+                    if (num > 0 && Game.Mode != 1)
+                        button2_Click(this, null);
+
+                    for (int y = 0; y < num; y++)
                     {
-                        Game.SpriteMap[x, yy] = new Sprite(LV.Items[b].Text);
-                        Game.SpriteMap[x, yy].X = x * 16;
-                        Game.SpriteMap[x, yy].Y = yy * 16;
-                        Game.SpriteMap[x, yy].Index = b;
-                        Game.SpriteMap[x, yy].NumFrames = 2;
+                        byte b = br.ReadByte();
+                        // Each entry is read as a byte index and two pixel floats, and dividing by 16
+                        // gives the cell; for example, 48.0 gives column 3.
+                        int x = (int)(br.ReadSingle() / 16);
+                        int yy = (int)(br.ReadSingle() / 16);
+
+                        if (b < LV.Items.Count) // if i removes sprites from the list we can have problems
+                        {
+                            Game.SpriteMap[x, yy] = new Sprite(LV.Items[b].Text);
+                            Game.SpriteMap[x, yy].X = x * 16;
+                            Game.SpriteMap[x, yy].Y = yy * 16;
+                            Game.SpriteMap[x, yy].Index = b;
+                            Game.SpriteMap[x, yy].NumFrames = 2;
+                        }
                     }
+                    // An empty music string is saved as a single length byte, so more than one byte
+                    // left means a name is present; otherwise MusicFile keeps its previous value.
+                    if (br.BaseStream.Length - br.BaseStream.Position > 1)
+                        TileEngine.MusicFile = br.ReadString();
                 }
-                // An empty music string is saved as a single length byte, so more than one byte
-                // left means a name is present; otherwise MusicFile keeps its previous value.
-                if (br.BaseStream.Length - br.BaseStream.Position > 1)
-                    TileEngine.MusicFile = br.ReadString();
-                br.Close();
             }
         }
 

@@ -22,7 +22,7 @@ namespace AO_Map_Editor
         private int X, Y;
         private bool MouseDown;
         private bool MouseDown2;
-        public static bool[] Keys = new bool[256];
+        public static bool[] Keys = new bool[512];
         public static long TickCount = 0;
         public static Form1 Form;
         public static int CurrentTile;
@@ -62,21 +62,22 @@ namespace AO_Map_Editor
             SdlDotNet.Events.TargetFps = 120;
 
             Environment.CurrentDirectory = Form1.MyDir;
-            StreamReader sr = new StreamReader(@"Data\Graphics\Sprites.txt");
-            string data;
-            while ((data = sr.ReadLine()) != null)
+            using (StreamReader sr = new StreamReader(@"Data\Graphics\Sprites.txt"))
             {
-                Size s = new Size();
-                // Characters 3-4 and 6-7 are parsed as the two-digit width and height; non-digits
-                // there make int.Parse throw.
-                s.Width = int.Parse(data.Substring(3,2));
-                s.Height = int.Parse(data.Substring(6,2));
-                Sizes.Add(s);
+                string data;
+                while ((data = sr.ReadLine()) != null)
+                {
+                    Size s = new Size();
+                    // Characters 3-4 and 6-7 are parsed as the two-digit width and height; non-digits
+                    // there make int.Parse throw.
+                    s.Width = int.Parse(data.Substring(3,2));
+                    s.Height = int.Parse(data.Substring(6,2));
+                    Sizes.Add(s);
                 
-                data = data.Substring(9); // "00 00 0000x0
-                SpriteManager.AddImage(data, data, true);
+                    data = data.Substring(9); // "00 00 0000x0
+                    SpriteManager.AddImage(data, data, true);
+                }
             }
-            sr.Close();
             // Blocks this thread, dispatching events until SDL quits.
             SdlDotNet.Events.Run();
         }
@@ -126,7 +127,7 @@ namespace AO_Map_Editor
                         if (MouseDown)
                         {
                             if (SpriteMap[x, y] != null) // no two sprites in same spot
-                                return;
+                                continue;
                             // The sprite is named by the selected list item's text and keeps that
                             // index as a byte for saving; its position is in pixels.
                             SpriteMap[x, y] = new Sprite(Form.LV.Items[CurrentTile].Text);
@@ -171,8 +172,8 @@ namespace AO_Map_Editor
 
         public void OnKeyboardDown(object Sender, KeyboardEventArgs Ev)
         {
-            // Key codes are cast to a byte to index the 256-entry table of pressed keys.
-            Keys[(byte)Ev.Key] = true;
+            // Key codes index the table of pressed keys; SDL 1.2's codes stay below 512.
+            Keys[(int)Ev.Key] = true;
 
             if (Ev.Key == Key.Escape)
             {
@@ -183,12 +184,12 @@ namespace AO_Map_Editor
 
         public void OnKeyboardUp(object Sender, KeyboardEventArgs Ev)
         {
-            Keys[(byte)Ev.Key] = false;
+            Keys[(int)Ev.Key] = false;
         }
 
         public static bool CheckKey(SdlDotNet.Key key)
         {
-            return Keys[(byte)key];
+            return Keys[(int)key];
         }
 
         public void OnTick(object Sender, TickEventArgs Ev)

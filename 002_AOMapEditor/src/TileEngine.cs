@@ -38,16 +38,17 @@ namespace AO_Map_Editor
         {
             Tiles = new List<Tile>();
             Environment.CurrentDirectory = Form1.MyDir;
-            StreamReader sr = new StreamReader(@"Data\Graphics\Tiles.txt");
-            string data;
-            while ((data = sr.ReadLine()) != null)
+            using (StreamReader sr = new StreamReader(@"Data\Graphics\Tiles.txt"))
             {
-                // The first four characters of each line are skipped; line order fixes tile
-                // indices, and the palette list in Form1 is built in the same order.
-                data = data.Substring(4); //  basics: bmp = @"0003x1.bmp"
-                AddTile(data, true, 0);
+                string data;
+                while ((data = sr.ReadLine()) != null)
+                {
+                    // The first four characters of each line are skipped; line order fixes tile
+                    // indices, and the palette list in Form1 is built in the same order.
+                    data = data.Substring(4); //  basics: bmp = @"0003x1.bmp"
+                    AddTile(data, true, 0);
+                }
             }
-            sr.Close();
         }
 
         public static void AddTile(string img_name, bool solid, byte type)
@@ -126,7 +127,7 @@ namespace AO_Map_Editor
             // an empty cell never does.
             int wx = x / 16;
             int wy = y / 16;
-            if (wx < 0 || wx >= Width || wy < 0 || wy >= Height)
+            if (x < 0 || wx >= Width || y < 0 || wy >= Height)
                 return true;
             if (Map[wx, wy] == null)
                 return false;

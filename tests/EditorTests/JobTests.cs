@@ -58,11 +58,12 @@ namespace EditorTests
                 editor.Drag(1, 5, 5, 5, 5);
                 editor.Pick(GreenBounder);
                 editor.Drag(1, 5, 5, 5, 5);
-                editor.Drag(1, 7, 5, 7, 5);
+                editor.Drag(1, 5, 5, 7, 5);
                 editor.Drag(1, 9, 5, 9, 5);
                 editor.Drag(3, 9, 5, 9, 5);
                 Map map = editor.Save();
-                Assert.Equal(new[] { Tuple.Create((byte)Apple, 80f, 80f), Tuple.Create((byte)GreenBounder, 112f, 80f) }, map.Entities);
+                Assert.Equal(new[] { Tuple.Create((byte)Apple, 80f, 80f), Tuple.Create((byte)GreenBounder, 96f, 80f),
+                    Tuple.Create((byte)GreenBounder, 112f, 80f) }, map.Entities);
 
                 editor.Button("Tiles");
                 editor.PickTile(Dirt);
