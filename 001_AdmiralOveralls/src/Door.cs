@@ -44,6 +44,7 @@ namespace Admiral_Overalls
                 Image = spr;
                 base.Draw();
                 Image = b;
+                spr.Dispose();
             }
             else
             {

@@ -28,14 +28,13 @@ namespace Admiral_Overalls
 
         public override void Update()
         {
-            HitDoor = false;
             if (Dir == Facing.Left)
                 Row = 0;
             else
                 Row = 1;
 
-            // Incrementing or decrementing WaitTime
-            if (WaitTime > 0)
+            // Incrementing or decrementing WaitTime, away from zero
+            if (WaitTime < 0)
                 WaitTime -= 1;
             else
                 WaitTime += 1;
@@ -114,11 +113,11 @@ namespace Admiral_Overalls
             }
             else 
             {
-                if (WaitTime > 70)
+                if (Math.Abs(WaitTime) > 70)
                 {
                     Action = CrocAction.Walk;
                     WaitTime = 0;
-                    HorSpeed = HorSpeed / HorSpeed * 0.5F;
+                    HorSpeed = 0.5F;
                     if (Dir == Facing.Left)
                         HorSpeed = -HorSpeed;
                 }
@@ -137,6 +136,7 @@ namespace Admiral_Overalls
                         TileEngine.CheckCollision(X, Y + 16, true)
                         || HitDoor)
                 Dir = Facing.Right;
+            HitDoor = false;
             Y += VerSpeed;
             VerSpeed += 0.5F;
             if (VerSpeed > 7) VerSpeed = 7;

@@ -17,6 +17,8 @@ namespace Admiral_Overalls
         Facing Dir;
         float Yv;
         float HorSpeed;
+        // One generator for every croc, so crocs made or deciding in the same frame differ.
+        static Random rnd = new Random();
 
         public Enemy_CrocMan()
             : base(13,true)
@@ -25,7 +27,6 @@ namespace Admiral_Overalls
             HorSpeed = 1.3f;
             Yv = 0;
 
-            Random rnd = new Random();
             if (rnd.Next(2) == 1)
             {
                 Dir = Facing.Left;
@@ -47,7 +48,6 @@ namespace Admiral_Overalls
 
             if (ActionCount == 1)
             {
-                Random rnd = new Random();
                 int i = rnd.Next(3);
 
                 switch (i)

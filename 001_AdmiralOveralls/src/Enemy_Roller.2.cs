@@ -44,9 +44,8 @@ namespace Admiral_Overalls
         public override void Update()
         {
             Random rng = new Random();
-            HitDoor = false;
 
-            if (AttackDelay < 0)
+            if (AttackDelay <= 0)
             {
                 if (Math.Abs(X - Game.MainChar.X) <= 48 && (int)Y == (int)Game.MainChar.Y)
                 {

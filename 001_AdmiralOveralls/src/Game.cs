@@ -8,7 +8,7 @@ namespace Admiral_Overalls
 {
 	class Game
 	{
-		public static bool[] Keys = new bool[256];
+		public static bool[] Keys = new bool[512];
 		public static long TickCount = 0;
 		
 		public static int Points = 0; //points that the player has at the current level
@@ -140,7 +140,7 @@ namespace Admiral_Overalls
 				
 			}
 			
-			Keys [(byte)Ev.Key] = true;
+			Keys [(int)Ev.Key] = true;
 		
 			if (Ev.Key == Key.Escape) {
 				if (CurWindow == null) {
@@ -161,12 +161,12 @@ namespace Admiral_Overalls
 		}
 		public void OnKeyboardUp (object Sender, KeyboardEventArgs Ev)
 		{
-			Keys [(byte)Ev.Key] = false;
+			Keys [(int)Ev.Key] = false;
 		}
 	
 		public static bool CheckKey (Key key)
 		{
-			return Keys [(byte)key];
+			return Keys [(int)key];
 		}
 
 		public void OnTick (object Sender, TickEventArgs Ev)
@@ -252,7 +252,7 @@ namespace Admiral_Overalls
 			}
 			
 			//Show if all gems have been collected of not
-			if (GemsLeft == 0) {
+			if (GemsLeft == 0 && State == GameState.InGame) {
 				gameFont.Bold = true;
 				screen.Blit (gameFont.Render ("All gems collected!", Color.Yellow), new Point (200, 5));
 				gameFont.Bold = false;
@@ -434,25 +434,26 @@ namespace Admiral_Overalls
 		public static bool LoadGame (int slot)
 		{
 			try {
-				FileStream fs = new FileStream ("Data\\Saves\\" + slot + ".sav", FileMode.Open);
-				BinaryReader sr = new BinaryReader (fs);
-				Lives = sr.ReadInt32 ();
-				TotalPoints = sr.ReadInt32 ();
-				Tomatos = sr.ReadInt32 ();
-				int xOv = sr.ReadInt32 ();
-				int yOv = sr.ReadInt32 ();
-				Overworld.overworldLoc = new Point (xOv, yOv);
+				using (FileStream fs = new FileStream ("Data\\Saves\\" + slot + ".sav", FileMode.Open)) {
+					BinaryReader sr = new BinaryReader (fs);
+					Lives = sr.ReadInt32 ();
+					TotalPoints = sr.ReadInt32 ();
+					Tomatos = sr.ReadInt32 ();
+					int xOv = sr.ReadInt32 ();
+					int yOv = sr.ReadInt32 ();
+					Overworld.overworldLoc = new Point (xOv, yOv);
 				
-				int levelCount = sr.ReadInt32 ();
-				for (int i = 0; i < Math.Min (levelCount, Overworld.Levels.Count); i++) {
-					OverworldLevel level = Overworld.Levels [i];
-					level.Completed = sr.ReadBoolean ();
-					if (level.Completed)
-						level.Complete ();
+					int levelCount = sr.ReadInt32 ();
+					for (int i = 0; i < Math.Min (levelCount, Overworld.Levels.Count); i++) {
+						OverworldLevel level = Overworld.Levels [i];
+						level.Completed = sr.ReadBoolean ();
+						if (level.Completed)
+							level.Complete ();
+					}
+				
+					sr.Close ();
+					return true;
 				}
-				
-				sr.Close ();
-				return true;
 			} catch (Exception e) {
 				Console.WriteLine (e.ToString ());
 				return false;

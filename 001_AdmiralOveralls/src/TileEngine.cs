@@ -28,8 +28,8 @@ namespace Admiral_Overalls
             while ((line = file.ReadLine()) != null)
             {
                 byte solid = byte.Parse(line.Substring(0, 1));
-                byte.Parse(line.Substring(2, 1));
-                AddTile(line.Substring(4), solid, 0);
+                byte type = byte.Parse(line.Substring(2, 1));
+                AddTile(line.Substring(4), solid, type);
             }
             file.Close();
         }

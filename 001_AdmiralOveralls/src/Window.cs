@@ -91,6 +91,8 @@ namespace Admiral_Overalls
 
                 Surface t = Game.gameFont.Render(l.Text, l.Colour);
                 Video.Screen.Blit(t, l.Location);
+                s.Dispose();
+                t.Dispose();
             }
             Game.gameFont.Bold = false;
         }
