@@ -83,6 +83,7 @@ namespace AO_Map_Editor
                 return;
 
             Game.Mode = 0;
+            Game.CurrentTile = 0;
             Images.Images.Clear();
             LV.Items.Clear();
             Environment.CurrentDirectory = MyDir;
@@ -106,6 +107,7 @@ namespace AO_Map_Editor
                 return;
  
             Game.Mode = 1;
+            Game.CurrentTile = 0;
 
             Images.Images.Clear();
             LV.Items.Clear();

@@ -66,9 +66,11 @@ namespace EditorTests
                     Tuple.Create((byte)GreenBounder, 112f, 80f) }, map.Entities);
 
                 editor.Button("Tiles");
+                editor.Drag(1, 1, 0, 1, 0);
                 editor.PickTile(Dirt);
                 editor.Drag(1, 0, 0, 0, 0);
-                Assert.Equal(Dirt, editor.Save().Tiles[0, 0]);
+                map = editor.Save();
+                Assert.Equal(new[] { Dirt, 0 }, new[] { map.Tiles[0, 0], map.Tiles[1, 0] });
             }
         }
 
