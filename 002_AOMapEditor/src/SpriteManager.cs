@@ -41,27 +41,32 @@ namespace AO_Map_Editor
 
         static public void AddSprite(Sprite sprite)
         {
-            SpriteList.Add(sprite);
+            lock (SpriteList)
+                SpriteList.Add(sprite);
         }
 
         static public void RemoveSprite(Sprite sprite)
         {
-            SpriteList.Remove(sprite);
+            lock (SpriteList)
+                SpriteList.Remove(sprite);
         }
 
         static public void Update()
         {
-            foreach (Sprite sprite in SpriteList)
-            {
-                sprite.Update();
-                sprite.Draw();
-            }
+            // The form's thread adds and removes sprites while this one draws them.
+            lock (SpriteList)
+                foreach (Sprite sprite in SpriteList)
+                {
+                    sprite.Update();
+                    sprite.Draw();
+                }
         }
 
         static public void Clear()
         {
             // Empties only the live list; loaded images stay.
-            SpriteList.Clear();
+            lock (SpriteList)
+                SpriteList.Clear();
         }
     }
 }
