@@ -13,7 +13,7 @@ namespace Admiral_Overalls
         }
 
         public Door()
-            : base(5, true)
+            : base(OBJECT_DOOR, true)
         {
         }
 
@@ -33,17 +33,17 @@ namespace Admiral_Overalls
                 if (SlideCount > 1)
                     SlideCount--;
 
-                int W1 = (int)((float)SlideCount / 50 * 26);
+                int remaining = (int)((float)SlideCount / 50 * 26);
 
                 Surface spr = new Surface(Image);
                 spr.Fill(Color.Fuchsia);
-                spr.Blit(Image, new Point(0, 0), new Rectangle(0, 26 - W1, 16, 32));
+                spr.Blit(Image, new Point(0, 0), new Rectangle(0, 26 - remaining, 16, 32));
                 spr.TransparentColor = Color.Fuchsia;
 
-                Surface b = Image;
+                Surface original = Image;
                 Image = spr;
                 base.Draw();
-                Image = b;
+                Image = original;
                 spr.Dispose();
             }
             else

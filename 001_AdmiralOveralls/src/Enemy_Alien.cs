@@ -13,7 +13,7 @@ namespace Admiral_Overalls
 		
 		private Random Rng;
 		
-		public Enemy_Alien() : base (16, true)
+		public Enemy_Alien() : base (ENEMY_ALIEN, true)
 		{
 			//Values overriden by Enemy class: Row, HitDoor, DamageCount
 			//Values overriden by Sprite class: Image, ID, X, Y, Name, Frame

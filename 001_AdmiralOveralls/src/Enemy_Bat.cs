@@ -15,7 +15,7 @@ namespace Admiral_Overalls
 		private float HorSpeed;
 		private int ReloadCount;
 		
-		public Enemy_Bat (BatType bt) : base (11, true)
+		public Enemy_Bat (BatType bt) : base (ENEMY_BAT, true)
 		{
 			//Values overriden by Enemy class: Row, HitDoor, DamageCount
 			//Values overriden by Sprite class: Image, ID, X, Y, Name, Frame

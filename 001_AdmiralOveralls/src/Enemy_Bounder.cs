@@ -26,7 +26,7 @@ namespace Admiral_Overalls
 		private float HorSpeed;
 		private int JumpCount;
 		private int JumpDelay;
-		public Enemy_Bounder (BounderType bt) : base (4, true)
+		public Enemy_Bounder (BounderType bt) : base (ENEMY_BOUNDER, true)
 		{
 			//Values overriden by base class Enemy: Row, HitDoor, DamageCount, Health
 			//Values overriden by base class Sprite: Image, ID, X, Y, Name, Frame

@@ -15,7 +15,7 @@ namespace Admiral_Overalls
 		private float HorSpeed;
 		private int HideCount;
 		private Random Rng;
-		public Enemy_BoxMan() : base(14, true)
+		public Enemy_BoxMan() : base(ENEMY_BOXMAN, true)
 		{
 			HorSpeed = 1.2F;
 			Health = 100000;

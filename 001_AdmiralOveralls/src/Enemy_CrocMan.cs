@@ -21,7 +21,7 @@ namespace Admiral_Overalls
         static Random rnd = new Random();
 
         public Enemy_CrocMan()
-            : base(13,true)
+            : base(ENEMY_CROCMAN, true)
         {
             Health = 50;
             HorSpeed = 1.3f;

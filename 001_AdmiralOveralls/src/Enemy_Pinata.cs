@@ -2,7 +2,7 @@ namespace Admiral_Overalls
 {
 	class Enemy_Pinata: Enemy
 	{
-    public Enemy_Pinata ():base (15, true)
+    public Enemy_Pinata ():base (ENEMY_PINATA, true)
 		{
 			Health = 2;
 		}

@@ -23,12 +23,12 @@ namespace Admiral_Overalls
 		private int WaitCount;
 		private Random Rng;
 		
-		public Enemy_Roller(RollerType bt) : base (10, true)
+		public Enemy_Roller(RollerType type) : base (ENEMY_ROLLER, true)
 		{
 			//Values overriden by Enemy class: Row, HitDoor, DamageCount
 			//Values overriden by Sprite class: Image, ID, X, Y, Name, Frame
 			
-			Type = bt;
+			Type = type;
 			switch (Type) {
 			case RollerType.Yellow:
 				HorSpeed = 1.4f;

@@ -16,15 +16,15 @@ namespace Admiral_Overalls
 		{
 			Levels = new List<OverworldLevel>();
 			StreamReader fp = new StreamReader("Data\\Maps\\Overworld.txt");
-			string temp;
-			while((temp = fp.ReadLine()) != null)
+			string line;
+			while((line = fp.ReadLine()) != null)
 			{
-				OverworldLevel tempLevel = new OverworldLevel();
-				tempLevel.Completed = false;
-				tempLevel.Location.X = int.Parse(temp.Substring(0, 4));
-				tempLevel.Location.Y = int.Parse(temp.Substring(5, 4));
+				OverworldLevel level = new OverworldLevel();
+				level.Completed = false;
+				level.Location.X = int.Parse(line.Substring(0, 4));
+				level.Location.Y = int.Parse(line.Substring(5, 4));
 				
-				int imgNum = int.Parse(temp.Substring(10, 1));
+				int imgNum = int.Parse(line.Substring(10, 1));
 				
 				string imgName = "";
 				switch(imgNum)
@@ -47,11 +47,11 @@ namespace Admiral_Overalls
 						imgName = "Lvl_Normal"; break;
 				}
 				
-				tempLevel.Image = new Surface("Data\\Graphics\\" + imgName + ".bmp");
-				tempLevel.Image.TransparentColor = Color.Fuchsia;
-				tempLevel.MapName = temp.Substring(12);
-				Levels.Add(tempLevel);
-				Console.WriteLine("Added overworld level \"" + tempLevel.MapName + "\".");
+				level.Image = new Surface("Data\\Graphics\\" + imgName + ".bmp");
+				level.Image.TransparentColor = Color.Fuchsia;
+				level.MapName = line.Substring(12);
+				Levels.Add(level);
+				Console.WriteLine("Added overworld level \"" + level.MapName + "\".");
 			}
 			fp.Close();
 		}
@@ -102,30 +102,30 @@ namespace Admiral_Overalls
 			// blit the background
 			Video.Screen.Blit(overworldMap, new Point(0, 0), new Rectangle(screenLoc.X, screenLoc.Y, 320, 240));
 			// blit the levels
-			foreach(OverworldLevel dood in Levels)
+			foreach(OverworldLevel level in Levels)
 			{
-				if(!dood.Completed)
+				if(!level.Completed)
 				{
 					// check collision with current level
-					Rectangle octBounds = new Rectangle(overworldLoc, new Size(16, 16));
-					Rectangle lvlBounds = new Rectangle(dood.Location, new Size(32, 32));
-					if(octBounds.IntersectsWith(lvlBounds))
+					Rectangle playerBounds = new Rectangle(overworldLoc, new Size(16, 16));
+					Rectangle lvlBounds = new Rectangle(level.Location, new Size(32, 32));
+					if(playerBounds.IntersectsWith(lvlBounds))
 					{
-						CurLevel = dood;
+						CurLevel = level;
 					}
 					lvlBounds.Inflate(-10, -10);
-					if(octBounds.IntersectsWith(lvlBounds))
+					if(playerBounds.IntersectsWith(lvlBounds))
 					{
 						overworldLoc = oldLoc;
 					}
 				}
-				Point dLoc = screenLoc;
-				dLoc.X = dood.Location.X - screenLoc.X;
-				dLoc.Y = dood.Location.Y - screenLoc.Y;
-				Video.Screen.Blit(dood.Image, dLoc);
-				if(CurLevel == dood)
+				Point levelLoc = screenLoc;
+				levelLoc.X = level.Location.X - screenLoc.X;
+				levelLoc.Y = level.Location.Y - screenLoc.Y;
+				Video.Screen.Blit(level.Image, levelLoc);
+				if(CurLevel == level)
 				{
-					Rectangle outline = new Rectangle(dLoc, new Size(32, 32));
+					Rectangle outline = new Rectangle(levelLoc, new Size(32, 32));
 					outline.Inflate(-4, -4);
 					Video.Screen.DrawBox(outline, Color.Red);
 				}

@@ -33,7 +33,7 @@ namespace Admiral_Overalls
 		{
 			return JumpCount != 0;
 		}
-		public Player() : base(1, true)
+		public Player() : base(SPRITE_PLAYER, true)
 		{
 		}
 		public override void Update()
@@ -75,8 +75,7 @@ namespace Admiral_Overalls
 				// fire!
 				if(FireCount == 20)
 				{
-					Facing tDir = (Dir == 0 ? Facing.Right : Facing.Left);
-					Tomato.Fire(X + (Dir == 0 ? 15 : 0), Y + 9, tDir, true);
+					Tomato.Fire(X + (Dir == 0 ? 15 : 0), Y + 9, Dir == 0 ? Facing.Right : Facing.Left, true);
 					Game.PlaySound("Shoot");
 				}
 				// end the firing
@@ -246,13 +245,13 @@ namespace Admiral_Overalls
 		public override void OnCollision(Sprite Hit)
 		{
 			// Collide with gravestones
-			if(Hit.ID == 17)
+			if(Hit.ID == ENEMY_SPIKES)
 			{
 				Game.Health = 0;
 				Damage();
 			}
 			// collide with door
-			if(Hit.ID == 9)
+			if(Hit.ID == OBJECT_EXIT)
 			{
 				if(Game.GemsLeft > 0)
 				{
@@ -272,7 +271,7 @@ namespace Admiral_Overalls
 					Game.PlaySound("Level Win");
 				}
 			}
-			if(Hit.ID == 8)
+			if(Hit.ID == SPRITE_GEM)
 			{
 				Game.GemsLeft = Math.Max(0, Game.GemsLeft - 1);
 				Hit.DoCollisions = false;
@@ -282,13 +281,13 @@ namespace Admiral_Overalls
 				Game.PlaySound("Collect Gem");
 				return;
 			}
-			if(Hit.ID == 7)
+			if(Hit.ID == SPRITE_ONEUP)
 			{
 				Game.PlaySound("Collect Key");
 				Game.Lives++;
 				Hit.Kill();
 			}
-			if(Hit.ID == 5) // if you hit a door
+			if(Hit.ID == OBJECT_DOOR) // if you hit a door
 			{
 				string keyName = Hit.Name.Substring(0, Hit.Name.LastIndexOf(' ')) + " Key";
 				foreach(string item in Game.Items)
@@ -302,7 +301,7 @@ namespace Admiral_Overalls
 				}
 				X = lastX; // solid to you
 			}
-			if(Hit.ID == 6)
+			if(Hit.ID == ITEM_KEY)
 			{
 				Game.Items.Add(Hit.Name);
 				Hit.Kill();
@@ -312,12 +311,12 @@ namespace Admiral_Overalls
 			if((Hit is Enemy) && DamageCount == 0)
 			{
 				// collide with boxman - hide
-				if(Hit.ID == 15 || Hit.ID == 16)
+				if(Hit.ID == ENEMY_PINATA || Hit.ID == ENEMY_ALIEN)
 				{
 					return;
 				}
 				// stand on boxman
-				if(Hit.ID == 14 && Y < Hit.Y - 22)
+				if(Hit.ID == ENEMY_BOXMAN && Y < Hit.Y - 22)
 				{
 					if(Yv < 0)
 					{
@@ -332,13 +331,13 @@ namespace Admiral_Overalls
 				}
 			}
 			// collect items
-			if(Hit.ID == 3 && !(Hit is Tomato))
+			if(Hit.ID == SPRITE_TOMATO && !(Hit is Tomato))
 			{
 				Game.Tomatos++;
 				Hit.Kill();
 				Game.PlaySound("Collect Tomato");
 			}
-			if(Hit.ID == 2)
+			if(Hit.ID == SPRITE_FRUIT)
 			{
 				int points = 0;
 				Color col = Color.White;

@@ -17,7 +17,7 @@ namespace Admiral_Overalls
             Row = Frame = 0;
             Game.gameFont.Bold = true;
             frame1 = Game.gameFont.Render(points.ToString(), colour);
-            frame2 = Game.gameFont.Render(points.ToString(), Color.FromArgb((int)((float)colour.R * 0.75f), (int)((float)colour.G * 0.75f), (int)((float)colour.B * 0.75f)));
+            frame2 = Game.gameFont.Render(points.ToString(), Color.FromArgb((int)(colour.R * 0.75f), (int)(colour.G * 0.75f), (int)(colour.B * 0.75f)));
             FrameWidth = frame1.Width;
             FrameHeight = frame1.Height;
             Game.gameFont.Bold = false;

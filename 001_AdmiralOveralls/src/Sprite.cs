@@ -85,8 +85,8 @@ namespace Admiral_Overalls
 
             if (NumFrames > 1 || NumRows > 1)
             {
-                Rectangle recty = new Rectangle(Frame * FrameWidth, Row * FrameHeight, FrameWidth, FrameHeight);
-                Video.Screen.Blit(Image, loc, recty);
+                Rectangle source = new Rectangle(Frame * FrameWidth, Row * FrameHeight, FrameWidth, FrameHeight);
+                Video.Screen.Blit(Image, loc, source);
             }
             else
             {

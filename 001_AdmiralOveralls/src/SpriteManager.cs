@@ -36,30 +36,30 @@ namespace Admiral_Overalls
 		}
 		public static bool AddImage(string name, bool alpha)
 		{
-			Surface temp = Game.LoadBitmap(name);
-			if(temp == null)
+			Surface image = Game.LoadBitmap(name);
+			if(image == null)
 			{
 				return false;
 			}
-			temp = temp.Convert(Video.Screen, true, false);
-			temp.TransparentColor = Color.Fuchsia;
-			ImageList[name] = temp;
+			image = image.Convert(Video.Screen, true, false);
+			image.TransparentColor = Color.Fuchsia;
+			ImageList[name] = image;
 			return true;
 		}
 		public static void AddSpriteDef(string name, int fw, int fh, byte id)
 		{
-			Sprite temp = new Sprite(-1, false);
-			temp.Image = ImageList[name];
-			temp.Name = name;
-			temp.Row = 0;
-			temp.Frame = 0;
-			temp.FrameHeight = fh;
-			temp.FrameWidth = fw;
+			Sprite def = new Sprite(-1, false);
+			def.Image = ImageList[name];
+			def.Name = name;
+			def.Row = 0;
+			def.Frame = 0;
+			def.FrameHeight = fh;
+			def.FrameWidth = fw;
 			Console.WriteLine("Sprite '" + name + "' is ID #" + id + " (" + SpriteDefs.Count + ")");
-			temp.ID = id;
-			temp.NumFrames = temp.Image.Width / fw;
-			temp.NumRows = temp.Image.Height / fh;
-			SpriteDefs.Add(temp);
+			def.ID = id;
+			def.NumFrames = def.Image.Width / fw;
+			def.NumRows = def.Image.Height / fh;
+			SpriteDefs.Add(def);
 		}
 		public static void AddSprite(Sprite sprite)
 		{

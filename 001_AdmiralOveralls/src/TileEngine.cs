@@ -35,12 +35,12 @@ namespace Admiral_Overalls
         }
         public static void AddTile(string img_name, byte solid, byte type)
         {
-            Tile temp = new Tile();
-            temp.Image = Game.LoadBitmap(img_name);
-            temp.Image.TransparentColor = Color.Fuchsia;
-            temp.Solid = solid;
-            temp.Type = type;
-            Tiles.Add(temp);
+            Tile tile = new Tile();
+            tile.Image = Game.LoadBitmap(img_name);
+            tile.Image.TransparentColor = Color.Fuchsia;
+            tile.Solid = solid;
+            tile.Type = type;
+            Tiles.Add(tile);
         }
         public static void ClearAndCreate(int w, int h)
         {
@@ -86,8 +86,8 @@ namespace Admiral_Overalls
         {
             return CheckCollision(x, y, false);
         }
-        // CSS stands for "check spike collision"
-        public static bool CheckCollision(float x, float y, bool css)
+        // topSolid: platforms that are solid only from above count too, at their top edge
+        public static bool CheckCollision(float x, float y, bool topSolid)
         {
             if (x < 0 || y < 0)
                 return true;
@@ -100,10 +100,10 @@ namespace Admiral_Overalls
                 if (Map[tileX, tileY] == null)
                     return false;
                 else
-                    if (!css)
-                        return (Map[tileX, tileY].Solid == 1);
+                    if (!topSolid)
+                        return (Map[tileX, tileY].Solid == Tile.TILE_SOLID);
                     else
-                        if (Map[tileX, tileY].Solid == 2)
+                        if (Map[tileX, tileY].Solid == Tile.TILE_TOPSOLID)
                         {
                             if ((int)(y - 16) % 16 <= 2)
                                 return true;
@@ -111,7 +111,7 @@ namespace Admiral_Overalls
                                 return false;
                         }
                         else
-                            return (Map[tileX, tileY].Solid > 0);
+                            return (Map[tileX, tileY].Solid > Tile.TILE_NONDENSE);
         }
 
         public static void LoadFromFile(string fn)
@@ -132,9 +132,9 @@ namespace Admiral_Overalls
             for (int y = 0; y < Height; y++)
                 for (int x = 0; x < Width; x++)
                 {
-                    int tif = map.ReadInt32();
-                    if (tif >= 0 && tif < Tiles.Count)
-                        Map[x, y] = Tiles[tif];
+                    int tileIndex = map.ReadInt32();
+                    if (tileIndex >= 0 && tileIndex < Tiles.Count)
+                        Map[x, y] = Tiles[tileIndex];
                 }
 
             int count = map.ReadInt32();
@@ -233,7 +233,7 @@ namespace Admiral_Overalls
                     }
                     else
                     {
-                        if (spr.ID == 5)
+                        if (spr.ID == Sprite.OBJECT_DOOR)
                         {
                             Door door = new Door();
                             door.X = spr.X;
@@ -243,7 +243,7 @@ namespace Admiral_Overalls
                             door.ID = spr.ID;
                             spr.Kill();
                         }
-                        if (spr.ID == 8)
+                        if (spr.ID == Sprite.SPRITE_GEM)
                             Game.GemsLeft++;
                     }
                 }

@@ -7,30 +7,30 @@ namespace Admiral_Overalls
 	{
 		private float Xv, Yv;
 		private bool playerFriendly;
-		public Tomato (): base (3, true)
+		public Tomato (): base (SPRITE_TOMATO, true)
 		{
 		}
 		
 		public static void Fire (float x, float y, Facing dir, bool pf)
 		{
-			Tomato temp = new Tomato ();
-			temp.X = x - 8;
-			temp.Y = y - 8;
+			Tomato tomato = new Tomato ();
+			tomato.X = x - 8;
+			tomato.Y = y - 8;
 			switch (dir) {
 			case Facing.Right:
-				temp.Xv = 2.5f;
-				temp.Yv = -.7f;
+				tomato.Xv = 2.5f;
+				tomato.Yv = -.7f;
 				break;
 			case Facing.Left:
-				temp.Xv = -2.5f;
-				temp.Yv = -.7f;
+				tomato.Xv = -2.5f;
+				tomato.Yv = -.7f;
 				break;
 			case Facing.Down: //for bats
-				temp.Xv = 0f;
-				temp.Yv = .7f;
+				tomato.Xv = 0f;
+				tomato.Yv = .7f;
 				break;
 			}
-			temp.playerFriendly = pf;
+			tomato.playerFriendly = pf;
 		}
 		
 		public override void Update ()
@@ -100,10 +100,10 @@ namespace Admiral_Overalls
 					Game.PlaySound ("Pop");
 					
 					//Spawn items if piniata...
-					if (enemy.ID == 15) {
+					if (enemy.ID == ENEMY_PINATA) {
 						Random rng = new Random ();
 						for (int i = 0; i < 10; i++) {
-							Sprite item = new Sprite (2, true);
+							Sprite item = new Sprite (SPRITE_FRUIT, true);
 							switch (rng.Next (4) + 1) {
 							case 1:
 								item.Name = "Apple";

@@ -133,16 +133,16 @@ namespace Admiral_Overalls
 
             if (Type == WindowType.StoryWindow)
             {
-                if ((int)key == 276 && Page > 1) Game.CurWindow = GenerateStoryWindow(Page - 1);
-                if ((int)key == 275 && Page < 5) Game.CurWindow = GenerateStoryWindow(Page + 1);
+                if (key == Key.LeftArrow && Page > 1) Game.CurWindow = GenerateStoryWindow(Page - 1);
+                if (key == Key.RightArrow && Page < 5) Game.CurWindow = GenerateStoryWindow(Page + 1);
                 if (key == Key.Escape) Game.CurWindow = GenerateMainMenu();
             }
 
             if(Type == WindowType.SaveWindow)
             {
-                if ((int)key >= (int)Key.Zero && (int)key <= (int)Key.Nine)
+                if (key >= Key.Zero && key <= Key.Nine)
                 {
-                    Game.SaveGame((int)key - (int)Key.Zero);
+                    Game.SaveGame(key - Key.Zero);
                     Game.CurWindow = GenerateMsg("Saved!");
                 }
                 else Game.CurWindow = GenerateMainMenu();
@@ -150,9 +150,9 @@ namespace Admiral_Overalls
 
             if (Type == WindowType.LoadWindow)
             {
-                if ((int)key >= (int)Key.Zero && (int)key <= (int)Key.Nine)
+                if (key >= Key.Zero && key <= Key.Nine)
                 {
-                    if (Game.LoadGame((int)key - (int)Key.Zero))
+                    if (Game.LoadGame(key - Key.Zero))
                     {
                         Game.CurWindow = GenerateMsg("Loaded!");
                         Game.State = GameState.Overworld;
