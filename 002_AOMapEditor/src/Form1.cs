@@ -50,18 +50,18 @@ namespace AO_Map_Editor
             try
             {
                 Environment.CurrentDirectory = MyDir;
-                Bitmap b = (Bitmap)Image.FromFile(Path.Combine("Data", "Graphics", fn + ".bmp"));
+                Bitmap source = (Bitmap)Image.FromFile(Path.Combine("Data", "Graphics", fn + ".bmp"));
 
                 // The thumbnail is the top-left 16x16 pixels of the bitmap, and each item uses the
                 // image just added, so item and image positions stay equal.
-                Bitmap tmp = new Bitmap(16, 16);
-                Graphics img = Graphics.FromImage(tmp);
-                img.DrawImageUnscaledAndClipped(b, new Rectangle(0,0,16,16));
-                img.Dispose();
-                Images.Images.Add(tmp);
+                Bitmap thumbnail = new Bitmap(16, 16);
+                Graphics graphics = Graphics.FromImage(thumbnail);
+                graphics.DrawImageUnscaledAndClipped(source, new Rectangle(0,0,16,16));
+                graphics.Dispose();
+                Images.Images.Add(thumbnail);
                 LV.Items.Add(fn, Images.Images.Count - 1);
                 // Mono's ImageList keeps the bitmap itself, so only the source is disposed.
-                b.Dispose();
+                source.Dispose();
 
             }
             catch (FileNotFoundException)
@@ -209,21 +209,21 @@ namespace AO_Map_Editor
                     if (num > 0 && Game.Mode != 1)
                         button2_Click(this, null);
 
-                    for (int y = 0; y < num; y++)
+                    for (int i = 0; i < num; i++)
                     {
-                        byte b = br.ReadByte();
+                        byte index = br.ReadByte();
                         // Each entry is read as a byte index and two pixel floats, and dividing by 16
                         // gives the cell; for example, 48.0 gives column 3.
                         int x = (int)(br.ReadSingle() / 16);
-                        int yy = (int)(br.ReadSingle() / 16);
+                        int y = (int)(br.ReadSingle() / 16);
 
-                        if (b < LV.Items.Count) // if i removes sprites from the list we can have problems
+                        if (index < LV.Items.Count) // if i removes sprites from the list we can have problems
                         {
-                            Game.SpriteMap[x, yy] = new Sprite(LV.Items[b].Text);
-                            Game.SpriteMap[x, yy].X = x * 16;
-                            Game.SpriteMap[x, yy].Y = yy * 16;
-                            Game.SpriteMap[x, yy].Index = b;
-                            Game.SpriteMap[x, yy].NumFrames = 2;
+                            Game.SpriteMap[x, y] = new Sprite(LV.Items[index].Text);
+                            Game.SpriteMap[x, y].X = x * 16;
+                            Game.SpriteMap[x, y].Y = y * 16;
+                            Game.SpriteMap[x, y].Index = index;
+                            Game.SpriteMap[x, y].NumFrames = 2;
                         }
                     }
                     // An empty music string is saved as a single length byte, so more than one byte
@@ -241,17 +241,17 @@ namespace AO_Map_Editor
                 {
                     Surface s = new Surface(OPD.FileName);
                     TileEngine.Background = s;
-                    string ss = "";
+                    string name = "";
                     // Keeps only the text after the last slash or backslash; for example,
                     // C:\maps\sky.bmp gives sky.bmp.
                     for(int i=0;i<OPD.FileName.Length;i++)
                     {
                         if (OPD.FileName[i] == '\\' || OPD.FileName[i] == '/')
-                            ss = "";
+                            name = "";
                         else
-                            ss += OPD.FileName[i];
+                            name += OPD.FileName[i];
                     }
-                    TileEngine.BGName = ss;
+                    TileEngine.BGName = name;
                 }
                 catch (Exception) 
                 {
@@ -291,17 +291,17 @@ namespace AO_Map_Editor
         {
             if (OMD.ShowDialog() == DialogResult.OK)
             {
-                string s = "";
+                string name = "";
                 // Uses the same last-path-segment extraction as the background picker, so only the
                 // bare file name is stored.
                 for (int i = 0; i < OMD.FileName.Length; i++)
                 {
                     if (OMD.FileName[i] == '\\' || OMD.FileName[i] == '/')
-                        s = "";
+                        name = "";
                     else
-                        s += OMD.FileName[i];
+                        name += OMD.FileName[i];
                 }
-                TileEngine.MusicFile = s;
+                TileEngine.MusicFile = name;
             }
         }
     }

@@ -21,7 +21,7 @@ namespace AO_Map_Editor
         private Surface screen;
         private int X, Y;
         private bool MouseDown;
-        private bool MouseDown2;
+        private bool SecondaryMouseDown;
         public static bool[] Keys = new bool[512];
         public static long TickCount = 0;
         public static Form1 Form;
@@ -87,16 +87,14 @@ namespace AO_Map_Editor
             if (e.Button == MouseButton.PrimaryButton)
                 MouseDown = true;
             if (e.Button == MouseButton.SecondaryButton)
-                MouseDown2 = true;
+                SecondaryMouseDown = true;
 
             // Mouse pixels become map cells relative to the camera cell, minus half the screen in
             // cells; at 640 wide with camera X at 0, a mouse at x=328 gives 0+20-20, which is cell
             // 0.
-            int xx = TileEngine.X / 16;
-            int x = xx + Mouse.MousePosition.X / 16 - Video.Screen.Width / 32;
+            int x = TileEngine.X / 16 + Mouse.MousePosition.X / 16 - Video.Screen.Width / 32;
 
-            int yy = TileEngine.Y / 16;
-            int y = yy + Mouse.MousePosition.Y / 16 - Video.Screen.Height / 32;
+            int y = TileEngine.Y / 16 + Mouse.MousePosition.Y / 16 - Video.Screen.Height / 32;
             
             fillRect = new Rectangle(x, y, 1, 1);
         }
@@ -119,7 +117,7 @@ namespace AO_Map_Editor
                         // held during the drag; the secondary button erases.
                         if (MouseDown)
                             TileEngine.Map[x, y] = TileEngine.Tiles[CurrentTile];
-                        if (MouseDown2)
+                        if (SecondaryMouseDown)
                             TileEngine.Map[x, y] = null;
                     }
                     else // sprites
@@ -138,7 +136,7 @@ namespace AO_Map_Editor
                             SpriteMap[x, y].FrameHeight = 16;
                             SpriteMap[x, y].NumFrames = 2;
                         }
-                        if (MouseDown2)
+                        if (SecondaryMouseDown)
                         {
                             if (SpriteMap[x, y] != null)
                                 SpriteManager.RemoveSprite(SpriteMap[x, y]);
@@ -148,7 +146,7 @@ namespace AO_Map_Editor
                 }
 
             MouseDown = false;
-            MouseDown2 = false;
+            SecondaryMouseDown = false;
         }
         
         public static Surface LoadBitmap(string fn)
@@ -196,7 +194,7 @@ namespace AO_Map_Editor
         {
             // Button state is polled each tick, and OnMouseUp reads these values.
             MouseDown = Mouse.IsButtonPressed(MouseButton.PrimaryButton);
-            MouseDown2 = Mouse.IsButtonPressed(MouseButton.SecondaryButton);
+            SecondaryMouseDown = Mouse.IsButtonPressed(MouseButton.SecondaryButton);
             TickCount++;
             TileEngine.X = X;
             TileEngine.Y = Y;
@@ -219,14 +217,12 @@ namespace AO_Map_Editor
             if (CheckKey(Key.UpArrow))
                 Y -= 16;
 
-           int xx = TileEngine.X / 16;
-           int x = xx + Mouse.MousePosition.X / 16 - Video.Screen.Width / 32;
+           int x = TileEngine.X / 16 + Mouse.MousePosition.X / 16 - Video.Screen.Width / 32;
 
-           int yy = TileEngine.Y / 16;
-           int y = yy + Mouse.MousePosition.Y / 16 - Video.Screen.Height / 32;
+           int y = TileEngine.Y / 16 + Mouse.MousePosition.Y / 16 - Video.Screen.Height / 32;
            SdlDotNet.Video.WindowCaption = "X: " + x + "    Y: " + y;
 
-           if (MouseDown || MouseDown2)
+           if (MouseDown || SecondaryMouseDown)
            {
                // Size is the cell distance from the start corner, clamped at zero, so dragging up
                // or left selects only the start column or row.

@@ -53,12 +53,12 @@ namespace AO_Map_Editor
 
         public static void AddTile(string img_name, bool solid, byte type)
         {
-            Tile tmp_tile = new Tile();
-            tmp_tile.Image = Game.LoadBitmap(img_name);
-            tmp_tile.Image.TransparentColor = Color.Fuchsia;
-            tmp_tile.Solid = solid;
-            tmp_tile.Type = type;
-            Tiles.Add(tmp_tile);
+            Tile tile = new Tile();
+            tile.Image = Game.LoadBitmap(img_name);
+            tile.Image.TransparentColor = Color.Fuchsia;
+            tile.Solid = solid;
+            tile.Type = type;
+            Tiles.Add(tile);
         }
 
         public static void ClearAndCreate(int w, int h)
@@ -87,20 +87,20 @@ namespace AO_Map_Editor
             int drawY = Y % 16;
             // Cells drawn on each side of the centre; at 640x480, k runs from -21 to 20 and i from
             // -16 to 16.
-            int add = SdlDotNet.Video.Screen.Width / 16 / 2 + 1;
-            int addH = SdlDotNet.Video.Screen.Height / 16 / 2 + 1;
+            int tilesHoriz = SdlDotNet.Video.Screen.Width / 16 / 2 + 1;
+            int tilesVert = SdlDotNet.Video.Screen.Height / 16 / 2 + 1;
 
             // world coords for the tile
             int tileX = X / 16;
             int tileY = Y / 16;
             Point p = new Point();
 
-            for (int i = -addH; i < addH + 1; i++)
-                for (int k = -add; k < add; k++)
+            for (int i = -tilesVert; i < tilesVert + 1; i++)
+                for (int k = -tilesHoriz; k < tilesHoriz; k++)
                 {
-                    int xx = tileX + k;
-                    int yy = tileY + i;
-                    if (xx < 0 || xx >= Width || yy < 0 || yy >= Height)
+                    int seekX = tileX + k;
+                    int seekY = tileY + i;
+                    if (seekX < 0 || seekX >= Width || seekY < 0 || seekY >= Height)
                     {
                         // Cells outside the map are filled black. Cell (tileX, tileY) lands at the
                         // screen centre, shifted back by the offset within the cell; for example,
@@ -111,11 +111,11 @@ namespace AO_Map_Editor
                             new Rectangle(p, new Size(16,16)), Color.Black);
                     }
                     else
-                        if(Map[xx,yy] != null)
+                        if(Map[seekX,seekY] != null)
                         {
                             p.X = SdlDotNet.Video.Screen.Width / 2 + k * 16 - drawX;
                             p.Y = SdlDotNet.Video.Screen.Height / 2 + i * 16 - drawY;
-                            SdlDotNet.Video.Screen.Blit(Map[xx,yy].Image, p);
+                            SdlDotNet.Video.Screen.Blit(Map[seekX,seekY].Image, p);
                         }
                 }
         }
