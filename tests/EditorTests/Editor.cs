@@ -21,10 +21,10 @@ namespace EditorTests
         static Editor()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "001_AdmiralOveralls")))
+            while (!Directory.Exists(Path.Combine(dir, "AdmiralOveralls")))
                 dir = Path.GetDirectoryName(dir);
-            GameDir = Path.Combine(dir, "001_AdmiralOveralls");
-            Exe = Path.Combine(dir, "002_AOMapEditor", "bin", "Debug", "net48", "AOMapEditor.exe");
+            GameDir = Path.Combine(dir, "AdmiralOveralls");
+            Exe = Path.Combine(dir, "AOMapEditor", "bin", "Debug", "net48", "AOMapEditor.exe");
         }
 
         public Editor()

@@ -25,9 +25,9 @@ namespace GameTests
             Environment.SetEnvironmentVariable("SDL_VIDEODRIVER", "dummy");
             Environment.SetEnvironmentVariable("SDL_AUDIODRIVER", "dummy");
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "001_AdmiralOveralls")))
+            while (!Directory.Exists(Path.Combine(dir, "AdmiralOveralls")))
                 dir = Path.GetDirectoryName(dir);
-            Environment.CurrentDirectory = Path.Combine(dir, "001_AdmiralOveralls");
+            Environment.CurrentDirectory = Path.Combine(dir, "AdmiralOveralls");
         }
 
         // Runs the game loop for the given number of ticks; a key pushed before comes first.
